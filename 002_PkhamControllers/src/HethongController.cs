@@ -25,9 +25,9 @@ namespace Pkham.Controllers
         
         public ActionResult Backup()
         {
-            // The path has the form D:\Data\<year>\QLPK_<stamp>.bak. The "hh" in the stamp is a
-            // 12-hour clock, so 14:05:09 is written as 020509.
-            string file = (("D:\\Data\\" + DateTime.Now.Year.ToString()) + ("\\QLPK_" + DateTime.Now.ToString("yyyyMMddhhmmss")) + ".bak");
+            // The path has the form D:\Data\<year>\QLPK_<stamp>.bak. The "HH" in the stamp is a
+            // 24-hour clock, so 14:05:09 is written as 140509.
+            string file = (("D:\\Data\\" + DateTime.Now.Year.ToString()) + ("\\QLPK_" + DateTime.Now.ToString("yyyyMMddHHmmss")) + ".bak");
             ViewBag.ID = "Hethong";
             // The view receives only the path string; this action creates no file.
             ViewBag.file = file;
