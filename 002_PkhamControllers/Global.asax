@@ -1,0 +1,1 @@
+<%@ Application Inherits="Pkham.Controllers.MvcApplication" Language="C#" %>
