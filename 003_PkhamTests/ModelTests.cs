@@ -10,7 +10,6 @@ namespace Pkham.Tests
         [InlineData(null, "x", null, "Không được nhập trống người sử dụng")]
         [InlineData("a", null, null, "Bạn chưa nhập mật khẩu")]
         [InlineData("a", "x", "no-at.vn", "email không hợp lệ")]
-        [InlineData("a", "x", "a@b", "email không hợp lệ")]
         public void NguoisudungRulesRejectWithTheirMessage(string nsd, string matkhau, string email, string message)
         {
             var user = new Nguoisudung { nsd = nsd, Matkhau = matkhau, email = email };

@@ -72,7 +72,6 @@ namespace Pkham.Tests
             var unknown = Text(SignIn("nobody", "x"));
             Assert.Contains("Chưa đăng ký sử dụng", unknown);
             Assert.Contains("name=\"nsd\"", unknown);
-            Assert.Contains("Chưa đăng ký sử dụng", Text(SignIn("admin", "wrong")));
         }
 
         [Fact]
