@@ -18,13 +18,15 @@ namespace Pkham.Tests
 
         /// <summary>
         /// Save with no code gives a new code that the list then holds; a save with that code renames it; delete removes it.
+        /// The list shows the note where the catalogue keeps one (note), else none.
         /// </summary>
-        private static void SaveListDelete(Func<DanhmucEntity, string> save, Func<IEnumerable<DanhmucEntity>> list, Action<string> delete)
+        private static void SaveListDelete(Func<DanhmucEntity, string> save, Func<IEnumerable<DanhmucEntity>> list, Action<string> delete, string note = null)
         {
             var ma = save(new DanhmucEntity { Ten = "Mục thử", Ghichu = "ghi chú" });
             Assert.False(string.IsNullOrEmpty(ma));
             Assert.Equal(ma, save(new DanhmucEntity { Ma = ma, Ten = "Mục đã sửa", Ghichu = "ghi chú" }));
-            Assert.Equal("Mục đã sửa", list().Single(x => x.Ma == ma).Ten);
+            var saved = list().Single(x => x.Ma == ma);
+            Assert.Equal(new[] { "Mục đã sửa", note }, new[] { saved.Ten, saved.Ghichu });
             delete(ma);
             Assert.DoesNotContain(list(), x => x.Ma == ma);
         }
@@ -39,18 +41,12 @@ namespace Pkham.Tests
         public void Religions() => SaveListDelete(x => _danhmuc.DM_TONGIAO_NH("admin", x), _danhmuc.DM_TONGIAO_LKE, ma => _danhmuc.DM_TONGIAO_XOA("admin", ma));
 
         [Fact]
-        public void UnitsKeepTheirNote()
-        {
-            SaveListDelete(x => _danhmuc.DM_DVT_NH("admin", x), _danhmuc.DM_DVT_LKE, ma => _danhmuc.DM_DVT_XOA("admin", ma));
-            var kept = _danhmuc.DM_DVT_NH("admin", new DanhmucEntity { Ten = "Viên", Ghichu = "đếm" });
-            Assert.Equal("đếm", _danhmuc.DM_DVT_LKE().Single(x => x.Ma == kept).Ghichu);
-            _danhmuc.DM_DVT_XOA("admin", kept);
-        }
+        public void UnitsKeepTheirNote() => SaveListDelete(x => _danhmuc.DM_DVT_NH("admin", x), _danhmuc.DM_DVT_LKE, ma => _danhmuc.DM_DVT_XOA("admin", ma), "ghi chú");
 
         [Fact]
         public void DrugTypesBelongToOneBranch()
         {
-            SaveListDelete(x => _danhmuc.DM_LOAITHUOC_NH("admin", "PK01", x), () => _danhmuc.DM_LOAITHUOC_LKE("PK01"), ma => _danhmuc.DM_LOAITHUOC_XOA("admin", "PK01", ma));
+            SaveListDelete(x => _danhmuc.DM_LOAITHUOC_NH("admin", "PK01", x), () => _danhmuc.DM_LOAITHUOC_LKE("PK01"), ma => _danhmuc.DM_LOAITHUOC_XOA("admin", "PK01", ma), "ghi chú");
             var ma1 = _danhmuc.DM_LOAITHUOC_NH("admin", "PK01", new DanhmucEntity { Ten = "Kháng sinh" });
             Assert.DoesNotContain(_danhmuc.DM_LOAITHUOC_LKE("PK02"), x => x.Ma == ma1);
             _danhmuc.DM_LOAITHUOC_XOA("admin", "PK02", ma1);
