@@ -49,6 +49,7 @@ namespace Pkham.Tests
             if (field == null)
             {
                 Assert.Null(error);
+                Assert.Null(Record.Exception(() => new Donvi { Madvi = madvi }.CheckValidate()));
             }
             else
             {

@@ -25,26 +25,25 @@ namespace Pkham.Data.Model
                 throw new Exception("loi:Mã đơn vị không nhập trống :loi");
 
             }
-            // These length checks call .Length without a null check, so a null Ten, Diachi, Sdt,
-            // Giamdoc or Ktt throws NullReferenceException instead of the validation message. The
-            // limits are 100, 100, 15, 50 and 50 characters.
-            if (this.Ten.Length > 100)
+            // Ten, Diachi, Sdt, Giamdoc and Ktt may be left empty (null); given, they are limited
+            // to 100, 100, 15, 50 and 50 characters.
+            if (this.Ten?.Length > 100)
             {
                 throw new Exception("loi:Ten có độ dài vượt quá 100 :loi");
             }
-            if (this.Diachi.Length > 100)
+            if (this.Diachi?.Length > 100)
             {
                 throw new Exception("loi:Diachi có độ dài vượt quá 100:loi ");
             }
-            if (this.Sdt.Length > 15)
+            if (this.Sdt?.Length > 15)
             {
                 throw new Exception("loi:Sdt có độ dài vượt quá 15 :loi");
             }
-            if (this.Giamdoc.Length > 50)
+            if (this.Giamdoc?.Length > 50)
             {
                 throw new Exception("loi:Giamdoc có độ dài vượt quá 50 :loi");
             }
-            if (this.Ktt.Length > 50)
+            if (this.Ktt?.Length > 50)
             {
                 throw new Exception("loi:Ktt có độ dài vượt quá 50:loi ");
             }
