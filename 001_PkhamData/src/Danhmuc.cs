@@ -118,12 +118,11 @@ namespace Pkham.Data
             }
         }
         /// <summary>
-        /// This follows the same pattern as Nhapchucvu. The parameter name chucvu is kept even
-        /// though the entity is an ethnic group.
+        /// This follows the same pattern as Nhapchucvu.
         /// </summary>
-        public string DM_DANTOC_NH(string nsd, DanhmucEntity chucvu)
+        public string DM_DANTOC_NH(string nsd, DanhmucEntity danhmuc)
         {
-            string ma = SqlData.ExecuteProcedure(nsd, chucvu.Ma, chucvu.Ten, returnvalue: "@MA", procedurename: "DM_DANTOC_NH").ToString();
+            string ma = SqlData.ExecuteProcedure(nsd, danhmuc.Ma, danhmuc.Ten, returnvalue: "@MA", procedurename: "DM_DANTOC_NH").ToString();
             return ma;
         }
         public void DM_DANTOC_XOA(string nsd, string madt)
@@ -147,14 +146,14 @@ namespace Pkham.Data
                 throw new Exception(ex.Message);
             }
         }
-        public string DM_TONGIAO_NH(string nsd, DanhmucEntity chucvu)
+        public string DM_TONGIAO_NH(string nsd, DanhmucEntity danhmuc)
         {
-            string ma = SqlData.ExecuteProcedure(nsd, chucvu.Ma, chucvu.Ten, returnvalue: "@MA", procedurename: "DM_TONGIAO_NH").ToString();
+            string ma = SqlData.ExecuteProcedure(nsd, danhmuc.Ma, danhmuc.Ten, returnvalue: "@MA", procedurename: "DM_TONGIAO_NH").ToString();
             return ma;
         }
-        public void DM_TONGIAO_XOA(string nsd, string madt)
+        public void DM_TONGIAO_XOA(string nsd, string ma)
         {
-            SqlData.ExecuteProcedure(nsd, madt, procedurename: "DM_TONGIAO_XOA");
+            SqlData.ExecuteProcedure(nsd, ma, procedurename: "DM_TONGIAO_XOA");
         }
         #endregion
 
@@ -186,11 +185,11 @@ namespace Pkham.Data
             string ma = SqlData.ExecuteProcedure(nsd, danhmuc.Ma, madvi, danhmuc.Ten, danhmuc.Ghichu, returnvalue: "@MA", procedurename: "DM_LOAITHUOC_NH").ToString();
             return ma;
         }
-        public void DM_LOAITHUOC_XOA(string nsd, string madvi, string madt)
+        public void DM_LOAITHUOC_XOA(string nsd, string madvi, string ma)
         {
             // The branch comes before the code to delete, and this order must match
             // DM_LOAITHUOC_XOA.
-            SqlData.ExecuteProcedure(nsd, madvi, madt, procedurename: "DM_LOAITHUOC_XOA");
+            SqlData.ExecuteProcedure(nsd, madvi, ma, procedurename: "DM_LOAITHUOC_XOA");
         }
         #endregion
         #region "DVT"
@@ -216,9 +215,9 @@ namespace Pkham.Data
             string ma = SqlData.ExecuteProcedure(nsd, danhmuc.Ma, danhmuc.Ten, danhmuc.Ghichu, returnvalue: "@MA", procedurename: "DM_DVT_NH").ToString();
             return ma;
         }
-        public void DM_DVT_XOA(string nsd, string madt)
+        public void DM_DVT_XOA(string nsd, string ma)
         {
-            SqlData.ExecuteProcedure(nsd, madt, procedurename: "DM_DVT_XOA");
+            SqlData.ExecuteProcedure(nsd, ma, procedurename: "DM_DVT_XOA");
         }
         #endregion
         #region "Dich vụ"
@@ -246,9 +245,9 @@ namespace Pkham.Data
             string ma = SqlData.ExecuteProcedure(nsd, madvi, danhmuc.Ma, danhmuc.Ten, danhmuc.Gia, danhmuc.Ngayad, returnvalue: "@MA", procedurename: "DM_DICHVU_NH").ToString();
             return ma;
         }
-        public void DM_DICHVU_XOA(string nsd, string madvi, string madt)
+        public void DM_DICHVU_XOA(string nsd, string madvi, string ma)
         {
-            SqlData.ExecuteProcedure(nsd, madvi, madt, procedurename: "DM_DICHVU_XOA");
+            SqlData.ExecuteProcedure(nsd, madvi, ma, procedurename: "DM_DICHVU_XOA");
         }
         /// <summary>
         /// This returns the price history of one service within one branch as an untyped DataTable,

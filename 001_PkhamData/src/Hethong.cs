@@ -24,15 +24,15 @@ namespace Pkham.Data
                 var items = cnn.Query<Nguoisudung>("Dangnhaphethong", param: pro, commandType: CommandType.StoredProcedure);
                 // SingleOrDefault throws if the procedure returns more than one row, so a user
                 // name must match at most one account.
-                var user1 = items.SingleOrDefault();
-                if (user1 == null)
+                var nguoisudung = items.SingleOrDefault();
+                if (nguoisudung == null)
                 {
                     // This is thrown inside the try, so the catch below closes the connection and
                     // rethrows it with the same message.
                     throw new Exception("Chưa đăng ký sử dụng");
                 }
                 cnn.Close();
-                return user1;
+                return nguoisudung;
             }
             catch (Exception ex)
             {
