@@ -89,8 +89,7 @@ namespace Pkham.Data
             // The code comes back through the @MA output parameter, which may differ from
             // chucvu.Ma when a new record is created. If the output value is null, ToString throws
             // NullReferenceException.
-            string ma = SqlData.ExecuteProcedure(nsd, chucvu.Ma, chucvu.Ten, returnvalue: "@MA", procedurename: "DM_CHUCVU_NH").ToString();
-            return ma;
+            return SqlData.ExecuteProcedure(nsd, chucvu.Ma, chucvu.Ten, returnvalue: "@MA", procedurename: "DM_CHUCVU_NH").ToString();
         }
 
         /// <summary>
@@ -122,8 +121,7 @@ namespace Pkham.Data
         /// </summary>
         public string DM_DANTOC_NH(string nsd, DanhmucEntity danhmuc)
         {
-            string ma = SqlData.ExecuteProcedure(nsd, danhmuc.Ma, danhmuc.Ten, returnvalue: "@MA", procedurename: "DM_DANTOC_NH").ToString();
-            return ma;
+            return SqlData.ExecuteProcedure(nsd, danhmuc.Ma, danhmuc.Ten, returnvalue: "@MA", procedurename: "DM_DANTOC_NH").ToString();
         }
         public void DM_DANTOC_XOA(string nsd, string madt)
         {
@@ -148,8 +146,7 @@ namespace Pkham.Data
         }
         public string DM_TONGIAO_NH(string nsd, DanhmucEntity danhmuc)
         {
-            string ma = SqlData.ExecuteProcedure(nsd, danhmuc.Ma, danhmuc.Ten, returnvalue: "@MA", procedurename: "DM_TONGIAO_NH").ToString();
-            return ma;
+            return SqlData.ExecuteProcedure(nsd, danhmuc.Ma, danhmuc.Ten, returnvalue: "@MA", procedurename: "DM_TONGIAO_NH").ToString();
         }
         public void DM_TONGIAO_XOA(string nsd, string ma)
         {
@@ -182,8 +179,7 @@ namespace Pkham.Data
         {
             // The order here is user, code, branch, name, note. Unlike DM_DICHVU_NH, the branch
             // comes after the code, so keep each order matched to its own procedure.
-            string ma = SqlData.ExecuteProcedure(nsd, danhmuc.Ma, madvi, danhmuc.Ten, danhmuc.Ghichu, returnvalue: "@MA", procedurename: "DM_LOAITHUOC_NH").ToString();
-            return ma;
+            return SqlData.ExecuteProcedure(nsd, danhmuc.Ma, madvi, danhmuc.Ten, danhmuc.Ghichu, returnvalue: "@MA", procedurename: "DM_LOAITHUOC_NH").ToString();
         }
         public void DM_LOAITHUOC_XOA(string nsd, string madvi, string ma)
         {
@@ -212,8 +208,7 @@ namespace Pkham.Data
         {
             // Ghichu is passed as well, unlike the job-title, ethnic-group and religion saves,
             // which send only code and name.
-            string ma = SqlData.ExecuteProcedure(nsd, danhmuc.Ma, danhmuc.Ten, danhmuc.Ghichu, returnvalue: "@MA", procedurename: "DM_DVT_NH").ToString();
-            return ma;
+            return SqlData.ExecuteProcedure(nsd, danhmuc.Ma, danhmuc.Ten, danhmuc.Ghichu, returnvalue: "@MA", procedurename: "DM_DVT_NH").ToString();
         }
         public void DM_DVT_XOA(string nsd, string ma)
         {
@@ -242,8 +237,7 @@ namespace Pkham.Data
         {
             // The order here is user, branch, code, name, price, Ngayad. Gia is a float and Ngayad
             // an int, and both pass by position as they stand.
-            string ma = SqlData.ExecuteProcedure(nsd, madvi, danhmuc.Ma, danhmuc.Ten, danhmuc.Gia, danhmuc.Ngayad, returnvalue: "@MA", procedurename: "DM_DICHVU_NH").ToString();
-            return ma;
+            return SqlData.ExecuteProcedure(nsd, madvi, danhmuc.Ma, danhmuc.Ten, danhmuc.Gia, danhmuc.Ngayad, returnvalue: "@MA", procedurename: "DM_DICHVU_NH").ToString();
         }
         public void DM_DICHVU_XOA(string nsd, string madvi, string ma)
         {
