@@ -27,7 +27,7 @@ namespace Pkham.Controllers
         {
             // The path has the form D:\Data\<year>\QLPK_<stamp>.bak. The "HH" in the stamp is a
             // 24-hour clock, so 14:05:09 is written as 140509.
-            string file = (("D:\\Data\\" + DateTime.Now.Year.ToString()) + ("\\QLPK_" + DateTime.Now.ToString("yyyyMMddHHmmss")) + ".bak");
+            string file = "D:\\Data\\" + DateTime.Now.Year + "\\QLPK_" + DateTime.Now.ToString("yyyyMMddHHmmss") + ".bak";
             ViewBag.ID = "Hethong";
             // The view receives only the path string; this action creates no file.
             ViewBag.file = file;

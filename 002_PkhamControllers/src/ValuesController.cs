@@ -10,9 +10,7 @@ namespace Pkham.Controllers
         
         public IEnumerable<string> Get()
         {
-            return new string[] {
-                    "value1",
-                    "value2"};
+            return new string[] { "value1", "value2" };
         }
         
         /// <summary>
@@ -26,11 +24,11 @@ namespace Pkham.Controllers
         /// <summary>
         /// Post, Put and Delete have empty bodies and store nothing.
         /// </summary>
-        public void Post([FromBody()] string value)
+        public void Post([FromBody] string value)
         {
         }
         
-        public void Put(int id, [FromBody()] string value)
+        public void Put(int id, [FromBody] string value)
         {
         }
         
