@@ -17,11 +17,11 @@ if ! mariadb -e 'select 1' >/dev/null 2>&1; then
   mysqld --user=mysql >"$run/mysqld.log" 2>&1 & pids+=($!)
   for i in $(seq 60); do mariadb -e 'select 1' >/dev/null 2>&1 && break; sleep 1; done
 fi
-mariadb < 001_PkhamData/schema.sql
+mariadb < Pkham.Data/schema.sql
 
-dotnet build -c Release 002_PkhamControllers
+dotnet build -c Release Pkham.Controllers
 
-fastcgi-mono-server4 /applications=/:"$root/002_PkhamControllers" /socket=tcp:127.0.0.1:9000 >"$run/fastcgi.log" 2>&1 & pids+=($!)
+fastcgi-mono-server4 /applications=/:"$root/Pkham.Controllers" /socket=tcp:127.0.0.1:9000 >"$run/fastcgi.log" 2>&1 & pids+=($!)
 cat > "$run/nginx.conf" <<CONF
 pid $run/nginx.pid;
 error_log $run/nginx.log;
@@ -31,7 +31,7 @@ http {
   charset utf-8;
   server {
     listen 127.0.0.1:8080;
-    root $root/002_PkhamControllers;
+    root $root/Pkham.Controllers;
     location / {
       include /etc/nginx/fastcgi_params;
       fastcgi_param PATH_INFO "";
@@ -45,4 +45,4 @@ nginx -c "$run/nginx.conf" -g 'daemon off;' & pids+=($!)
 for i in $(seq 120); do curl -sf -o /dev/null http://127.0.0.1:8080/ && break; sleep 1; done
 echo "site: http://127.0.0.1:8080/ (user admin, password admin)"
 
-if [ "${1:-}" = serve ]; then wait; else dotnet test 003_PkhamTests; fi
+if [ "${1:-}" = serve ]; then wait; else dotnet test Pkham.Tests; fi
